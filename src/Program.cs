@@ -65,8 +65,9 @@ public static class Program {
 			for (int i = 0; i < 5; i++)
 				New("Star", r).SetActive(false);
 		}
-		info.GetComponent<ScoreManger>().starBlinkPlayer = Particles("StarBlinkPlayer");
-		info.GetComponent<ScoreManger>().starBlinkEnemy = Particles("StarBlinkEnemy");
+		ScoreManger score = info.GetComponent<ScoreManger>();
+		score.starBlinkPlayer = Particles("StarBlinkPlayer");
+		score.starBlinkEnemy = Particles("StarBlinkEnemy");
 		GameObject end = New("EndGamePanel", null, typeof(EndGameManager));
 		foreach (string n in new[] { "RoundWin", "RoundFail", "PlayerWin", "EnemyWin" })
 			New(n, end).SetActive(false);

@@ -39,15 +39,16 @@ namespace UnityEngine {
 
 		// Clones the whole GameObject; a field that points inside it is pointed at the clone's counterpart.
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
+			GameObject source = Of(original);
 			var map = new Dictionary<Object, Object>();
-			foreach (GameObject g in Of(original).Tree())
+			foreach (GameObject g in source.Tree())
 				foreach (Object o in g.comps.Prepend<Object>(g))
 					map[o] = (Object)o.MemberwiseClone();
 			foreach (Object o in map.Values)
 				for (Type t = o.GetType(); t != null; t = t.BaseType)
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 						f.SetValue(o, Remap(f.GetValue(o), map));
-			GameObject copy = (GameObject)map[Of(original)];
+			GameObject copy = (GameObject)map[source];
 			copy.transform.localPosition = position;
 			Console.WriteLine("instantiated " + copy.name);
 			Application.Add(copy);
@@ -111,11 +112,12 @@ namespace UnityEngine {
 		public void SetActive(bool value) {
 			if (activeSelf == value)
 				return;
+			bool was = On;
 			activeSelf = value;
 			if (!Application.scene.Contains(this))
 				return;
 			Console.WriteLine(name + (value ? " on" : " off"));
-			if (transform.parent == null || transform.parent.gameObject.On)
+			if (was != On)
 				Enable(value);
 		}
 

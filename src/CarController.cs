@@ -78,8 +78,7 @@ public class CarController : MonoBehaviour
 	{
 		foreach (WheelJoint2D wheel in wheels) {
 			// The motor is a struct, so it is copied, edited and assigned back.
-			JointMotor2D motor = new JointMotor2D();
-			motor = wheel.motor;
+			JointMotor2D motor = wheel.motor;
 			motor.motorSpeed = speed;
 			wheel.motor = motor;
 		}

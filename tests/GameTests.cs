@@ -6,10 +6,10 @@ using UnityEngine;
 using Xunit;
 
 // The engine stand-in's state is static, so all tests stay in this one class and run one by one.
-public class JobTests {
+public class GameTests {
 	StringWriter screen = new StringWriter();
 
-	public JobTests() {
+	public GameTests() {
 		Application.scene.Clear();
 		Application.invokes.Clear();
 		Application.quit = false;
